@@ -1,0 +1,14 @@
+using System;
+using Microsoft.AspNetCore.Builder;
+
+namespace Jalvavik.Api.Logger.Abstract;
+
+public interface IApiLoggerSink
+{
+    string Name { get; }
+    void LogException(string context, Exception exception);
+    void Log(string context, ApiLogLevel logLevel, string messag);
+    void LogEvent(string context, string message, (string Name, object TagValue)[] tags = null);
+    void ConfigureForServices(WebApplicationBuilder builder);
+    void ConfigureForApp(WebApplication app);
+}

@@ -1,0 +1,37 @@
+using System;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
+using Jalvavik.Api.Logger.Abstract;
+using ApiLogger = Jalvavik.Api.Logger.ApiLogger;
+using ApiLoggerFactory = Jalvavik.Api.Logger.Factory.ApiLoggerFactory;
+
+namespace Jalvavik.Api.Logger.Dependency;
+
+public static class ApiInjectorExtension
+{
+    public static WebApplicationBuilder AddApiLogger(this WebApplicationBuilder builder,
+        Action<ApiLogOptions> options)
+    {
+        if (options == null)
+            throw new InvalidOperationException("options");
+
+        builder.Services.Configure(options);
+
+        var config = new ApiLogOptions();
+        options.Invoke(config);
+        config.ConfigureForServices(builder);
+
+        builder.Services.AddTransient<IApiLogger, ApiLogger>();
+        builder.Services.AddTransient(typeof(IApiLogger<>), typeof(ApiLogger<>));
+        return builder;
+    }
+
+    public static WebApplication UseApiLogger(this WebApplication app)
+    {
+        ApiLoggerFactory.SetServiceProvider(app.Services);
+        var logOptions = app.Services.GetRequiredService<IOptions<ApiLogOptions>>().Value;
+        logOptions.ConfigureForApp(app);
+        return app;
+    }
+}
