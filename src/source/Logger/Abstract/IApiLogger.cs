@@ -22,3 +22,5 @@ public interface IApiLogger
     void LogError(string message) => Log(ContextName, ApiLogLevel.Error, message);
     void LogCritical(string message) => Log(ContextName, ApiLogLevel.Critical, message);
 }
+
+public interface IApiLogger<TLogger> : IApiLogger;

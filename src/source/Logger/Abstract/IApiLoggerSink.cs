@@ -6,8 +6,8 @@ namespace Jalvavik.Api.Logger.Abstract;
 public interface IApiLoggerSink
 {
     string Name { get; }
-    void LogException(string context, Exception exception);
-    void Log(string context, ApiLogLevel logLevel, string messag);
+    void LogException(string context, Exception exception, (string Name, object TagValue)[] tags = null);
+    void Log(string context, ApiLogLevel logLevel, string messag, (string Name, object TagValue)[] tags = null);
     void LogEvent(string context, string message, (string Name, object TagValue)[] tags = null);
     void ConfigureForServices(WebApplicationBuilder builder);
     void ConfigureForApp(WebApplication app);

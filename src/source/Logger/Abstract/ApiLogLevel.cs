@@ -1,0 +1,11 @@
+namespace Jalvavik.Api.Logger.Abstract;
+
+public enum ApiLogLevel
+{
+    Trace,
+    Debug,
+    Information,
+    Warning,
+    Error,
+    Critical
+}
