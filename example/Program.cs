@@ -11,11 +11,12 @@ builder.AddApiLogger(o =>
 var app = builder.Build();
 app.UseApiLogger();
 
-app.MapGet("/greet/{name}", (string name, IApiLogger<Program> logger) =>
+app.MapGet("/greet/{name}", (string name, IApiLogger<Program> logger, IAPILogger<Program> tagged) =>
 {
     logger.LogDebug($"Greeting {name}");
     logger.LogInformation($"Greeting {name}");
     logger.LogEvent("Greeted", [("name", name)]);
+    tagged.LogWarning($"Greeting {name} with tags", [("name", name)]);
     return $"Hello, {name}!";
 });
 

@@ -34,7 +34,7 @@ internal class APILogger : IAPILogger
     public void LogException(string context, Exception exception, bool isDebug,
         (string name, object value)[]? tags = null)
     {
-        if (!isDebug || Level > ApiLogLevel.Debug)
+        if (isDebug && Level > ApiLogLevel.Debug)
             return;
         foreach (var sink in _options.GetSinks())
         {

@@ -12,7 +12,7 @@ public interface IAPILogger
 
     public string ContextName => "DefaultContextName";
 
-    public bool IsLevelEnabled(ApiLogLevel logLevel) => Level == logLevel;
+    public bool IsLevelEnabled(ApiLogLevel logLevel) => Level <= logLevel;
 
     public void LogException(Exception exception, (string name, object value)[]? tags = null) =>
         LogException(ContextName, exception, false, tags);

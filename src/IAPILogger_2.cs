@@ -2,6 +2,6 @@ namespace Jalvavik.Api.Logger.Abstract;
 
 public interface IAPILogger<TLogger>: IAPILogger
 {
-    public new string ContextName =>
+    string IAPILogger.ContextName =>
         TypeNameHelper.GetTypeDisplayName(typeof(TLogger), true, false, false, '.');
 }

@@ -151,6 +151,24 @@ public class ApiLoggerTests
     }
 
     [Fact]
+    public void TaggedLoggerSendsTagsWithTheFullContextName()
+    {
+        var logger = Get<IAPILogger<ApiLoggerTests>>();
+        var context = typeof(ApiLoggerTests).FullName;
+        logger.LogDebug("debug", [("user", "ada")]);
+        logger.LogInformation("information", [("user", "ada")]);
+        logger.LogException(new InvalidOperationException("boom"));
+        logger.LogDebugException(new InvalidOperationException("debug boom"));
+        logger.Level = ApiLogLevel.Debug;
+        logger.LogDebugException(new InvalidOperationException("debug boom"));
+
+        AssertBothSinksGot($"Information|{context}|information|user=ada", $"Exception|{context}|boom|",
+            $"Exception|{context}|debug boom|");
+        Assert.True(logger.IsLevelEnabled(ApiLogLevel.Error));
+        Assert.False(logger.IsLevelEnabled(ApiLogLevel.Trace));
+    }
+
+    [Fact]
     public void LoggerMadeBeforeTheAppIsConfiguredThrows()
     {
         var error = Assert.IsType<InvalidOperationException>(ConfiguredApp.LoggerBefore);

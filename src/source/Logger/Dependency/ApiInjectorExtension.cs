@@ -24,6 +24,8 @@ public static class ApiInjectorExtension
 
         builder.Services.AddTransient<IApiLogger, ApiLogger>();
         builder.Services.AddTransient(typeof(IApiLogger<>), typeof(ApiLogger<>));
+        builder.Services.AddTransient<IAPILogger, APILogger>();
+        builder.Services.AddTransient(typeof(IAPILogger<>), typeof(APILogger<>));
         return builder;
     }
 
