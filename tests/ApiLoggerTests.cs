@@ -1,5 +1,6 @@
 using Jalvavik.Api.Logger.Abstract;
 using Jalvavik.Api.Logger.Dependency;
+using Jalvavik.Api.Logger.Factory;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -31,8 +32,8 @@ class RecordingSink(string name) : IApiLoggerSink
         Calls.Add($"{kind}|{context}|{message}|{string.Join(",", (tags ?? []).Select(t => $"{t.Name}={t.TagValue}"))}");
 }
 
-// ApiLogOptions and ApiLoggerFactory keep their state in static fields, so the test process configures one app,
-// and keeps what the library gives before UseApiLogger.
+// ApiLoggerFactory keeps the app's services in a static field, so the tests share one configured app,
+// and keep what the library gives before UseApiLogger.
 static class ConfiguredApp
 {
     public static readonly RecordingSink First = new("first");
@@ -89,17 +90,31 @@ public class ApiLoggerTests
     [Fact]
     public void SetUpMistakesAreRefused()
     {
-        _ = ConfiguredApp.App; // the shared app is configured first, so the second AddApiLogger below is refused
         Assert.Throws<InvalidOperationException>(() => WebApplication.CreateBuilder().AddApiLogger(null));
-        var again = Assert.Throws<InvalidOperationException>(() => WebApplication.CreateBuilder().AddApiLogger(_ => { }));
-        Assert.StartsWith("Already configured", again.Message);
-        again = Assert.Throws<InvalidOperationException>(() => ConfiguredApp.App.UseApiLogger());
+        var again = Assert.Throws<InvalidOperationException>(() => ConfiguredApp.App.UseApiLogger());
         Assert.StartsWith("Already configured", again.Message);
 
         var options = new ApiLogOptions();
         Assert.Throws<ArgumentNullException>(() => options.AddSink(null));
         options.AddSink(new RecordingSink("same"));
         Assert.Throws<ArgumentException>(() => options.AddSink(new RecordingSink("same")));
+    }
+
+    [Fact]
+    public void AnotherAppInTheSameProcessLogsToTheSinksItConfigured()
+    {
+        var made = new List<RecordingSink>();
+        var builder = WebApplication.CreateBuilder();
+        builder.AddApiLogger(o => { made.Add(new RecordingSink("own")); o.AddSink(made[^1]); });
+        var app = builder.Build();
+        app.UseApiLogger();
+        ApiLoggerFactory.SetServiceProvider(ConfiguredApp.App.Services); // the other tests' static instances
+        app.Services.GetRequiredService<IApiLogger>().LogError("own");
+
+        var sink = Assert.Single(made);
+        Assert.Same(builder, sink.Builder);
+        Assert.Same(app, sink.App);
+        Assert.Equal(["Error|DefaultContextName|own|"], sink.Calls);
     }
 
     [Fact]

@@ -16,11 +16,10 @@ public static class ApiInjectorExtension
         if (options == null)
             throw new InvalidOperationException("options");
 
-        builder.Services.Configure(options);
-
         var config = new ApiLogOptions();
         options.Invoke(config);
         config.ConfigureForServices(builder);
+        builder.Services.AddSingleton(Options.Create(config));
 
         builder.Services.AddTransient<IApiLogger, ApiLogger>();
         builder.Services.AddTransient(typeof(IApiLogger<>), typeof(ApiLogger<>));

@@ -7,8 +7,8 @@ namespace Jalvavik.Api.Logger.Dependency;
 
 public class ApiLogOptions
 {
-    private static bool _configuredForServices;
-    private static bool _configuredForApp;
+    private bool _configuredForServices;
+    private bool _configuredForApp;
 
     private IDictionary<string, IApiLoggerSink> _sinks { get; } = new Dictionary<string, IApiLoggerSink>();
 
