@@ -15,8 +15,8 @@ class RecordingSink(string name) : IApiLoggerSink
     public WebApplication App { get; private set; }
     public string Name => name;
 
-    public void Log(string context, ApiLogLevel logLevel, string messag, (string Name, object TagValue)[] tags = null) =>
-        Record(logLevel.ToString(), context, messag, tags);
+    public void Log(string context, ApiLogLevel logLevel, string message, (string Name, object TagValue)[] tags = null) =>
+        Record(logLevel.ToString(), context, message, tags);
 
     public void LogEvent(string context, string message, (string Name, object TagValue)[] tags = null) =>
         Record("Event", context, message, tags);

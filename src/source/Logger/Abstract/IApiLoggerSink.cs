@@ -7,7 +7,7 @@ public interface IApiLoggerSink
 {
     string Name { get; }
     void LogException(string context, Exception exception, (string Name, object TagValue)[] tags = null);
-    void Log(string context, ApiLogLevel logLevel, string messag, (string Name, object TagValue)[] tags = null);
+    void Log(string context, ApiLogLevel logLevel, string message, (string Name, object TagValue)[] tags = null);
     void LogEvent(string context, string message, (string Name, object TagValue)[] tags = null);
     void ConfigureForServices(WebApplicationBuilder builder);
     void ConfigureForApp(WebApplication app);
