@@ -3,8 +3,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Jalvavik.Api.Logger.Abstract;
-using ApiLogger = Jalvavik.Api.Logger.ApiLogger;
-using ApiLoggerFactory = Jalvavik.Api.Logger.Factory.ApiLoggerFactory;
+using Jalvavik.Api.Logger.Factory;
 
 namespace Jalvavik.Api.Logger.Dependency;
 
